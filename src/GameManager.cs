@@ -739,7 +739,6 @@ public class GameManager : MonoBehaviour
         }
         Screen.SetResolution(menuSystem.Resolutions[gameData.Resolution].width, menuSystem.Resolutions[gameData.Resolution].height, menuSystem.FullscreenToggle.isOn);
 
-        gameData.Scene = menuSystem.Scene;
         gameData.MoveUpKeycode = menuSystem.MoveUpKeycode;
         gameData.MoveDownKeycode = menuSystem.MoveDownKeycode;
         gameData.MoveLeftKeycode = menuSystem.MoveLeftKeycode;
@@ -748,7 +747,6 @@ public class GameManager : MonoBehaviour
         gameData.MasterVolume = menuSystem.MasterVolume;
         gameData.MusicVolume = menuSystem.MusicVolume;
         gameData.SfxVolume = menuSystem.SfxVolume;
-        gameData.Resolution = menuSystem.Resolution;
         gameData.VSync = menuSystem.VSync;
         gameData.Fullscreen = menuSystem.Fullscreen;
     }

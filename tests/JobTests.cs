@@ -94,7 +94,7 @@ public class JobTests : GameTest
     public void J07_ContinueAfterApplyingOptionsLandsInTheSavedRoom()
     {
         ContinueIn(5);
-        Do("click BackToMenu", "wait 0.02", "click OptionsMenu", "click ApplyOptions", "click ContinueGame", "wait 2.1");
+        Do("click BackToMenu", "wait 0.1", "click OptionsMenu", "click ApplyOptions", "click ContinueGame", "wait 2.1");
         Assert.Equal(5, Engine.activeScene);
         Assert.Equal(2, Data.FromScene);
         Assert.Equal(new Vector3(1400, 742.25f, 0), PlayerAt);

@@ -23,7 +23,7 @@ public class RuleTests : GameTest
     [Fact]
     public void StartGameWithASaveAsksBeforeANewGame()
     {
-        Do("wait 1.1", "click StartGame", "click BackToMenu", "wait 0.02", "click StartGame");
+        Do("wait 1.1", "click StartGame", "click BackToMenu", "wait 0.1", "click StartGame");
         Assert.True(Engine.Find("NewGameMenu").activeSelf);
         Assert.False(Engine.Find("MainMenu").activeSelf);
         Assert.Equal(0.5f, Find<CanvasGroup>("Background").alpha);
