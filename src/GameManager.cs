@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.UI;
@@ -110,6 +111,8 @@ public class GameManager : MonoBehaviour
             cutscenes.Music.stop(STOP_MODE.IMMEDIATE);
             cutscenes.Music.release();
         }
+        inputSystem.InputActions.Player.Disable();
+        inputSystem.InputActions.UI.Disable();
     }
 
 
@@ -146,7 +149,15 @@ public class GameManager : MonoBehaviour
         {
             FileStream file = new FileStream(saveLoadSystem.FilePath, FileMode.Open);            
             BinaryFormatter bf = new BinaryFormatter();
-            GameData gameData = bf.Deserialize(file) as GameData;
+            GameData gameData = null;
+            try
+            {
+                gameData = bf.Deserialize(file) as GameData;
+            }
+            catch (SerializationException)
+            {
+                Debug.LogError("Save file could not be read in " + saveLoadSystem.FilePath);
+            }
             Debug.Log("Save file found in " + saveLoadSystem.FilePath);
             file.Close();
 
@@ -438,6 +449,8 @@ public class GameManager : MonoBehaviour
             inputSystem.InputActions.UI.Disable();
             cutscenes.Music = RuntimeManager.CreateInstance("event:/Musica/Trem2");
             cutscenes.Music.start();
+            cutscenes.Panel.Play("FadeOut");
+            PlayerByScene();
         }
 
         else if (SceneManager.GetActiveScene().buildIndex > 2)
@@ -592,8 +605,10 @@ public class GameManager : MonoBehaviour
         cutscenes.Panel.Play("FadeOut");
         cutscenes.WakeUp.SetActive(true);
         playerSystem.Player.SetActive(false);
+        yield return null;
         yield return new WaitForSeconds(cutscenes.Panel.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         cutscenes.WakeUp.GetComponent<Animator>().Play("WakeUp");
+        yield return null;
         yield return new WaitForSeconds(cutscenes.WakeUp.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         playerSystem.Player.SetActive(true);
         playerSystem.Player.GetComponent<Animator>().SetFloat("Idle", 1);
@@ -1023,7 +1038,8 @@ public class GameManager : MonoBehaviour
         foreach (char letter in line.ToCharArray())
         {
 
-            if (inputSystem.InputActions.Player.Interact.triggered)
+            // The press that brought this line is still triggered in its first frame: only a later one skips.
+            if (inputSystem.InputActions.Player.Interact.triggered && dialogueSystem.MessageText.maxVisibleCharacters > 0)
             {
                 dialogueSystem.MessageText.maxVisibleCharacters = line.Length;
                 break;
@@ -1086,6 +1102,7 @@ public class GameManager : MonoBehaviour
             if (splitTag.Length != 2)
             {
                 Debug.LogError("Tag could not be appropriately parsed: " + tag);
+                continue;
             }
 
             string tagKey = splitTag[0].Trim();
@@ -1148,6 +1165,10 @@ public class GameManager : MonoBehaviour
         int index = 0;
         foreach (Choice choice in currentChoices)
         {
+            if (index == dialogueSystem.Choices.Length)
+            {
+                break;
+            }
             dialogueSystem.Choices[index].gameObject.SetActive(true);
             dialogueSystem.ChoicesText[index].text = choice.text;
             index++;

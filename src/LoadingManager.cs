@@ -31,8 +31,9 @@ public class LoadingManager : MonoBehaviour
 	{
 		canvas.GetComponent<Animator>().Play("Intro");
 
-		// Waits exactly one clip length of the state now on layer 0; this only matches the Intro
-		// clip if Play has already switched state in this frame.
+		// The animator switches to Intro at its next update, so a frame passes before the clip length
+		// of the state on layer 0 is read: the wait is one Intro clip long.
+		yield return null;
 		yield return new WaitForSeconds(canvas.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
 
 		// Build index 2 is loaded directly, so the build scene order must keep that scene at index

@@ -585,6 +585,11 @@ public class PlayerManager : MonoBehaviour
             // 1000 × 0.5 = 500 units per second walking and 1000 running.
             rigidbody2D.velocity = (gameManager.InputSystem.Move.normalized * moveSpeed) * runSpeed;
         }
+        else
+        {
+            // A locked player stops where it stands, whatever its last velocity.
+            rigidbody2D.velocity = Vector2.zero;
+        }
     }
 
     /// <summary>
@@ -823,6 +828,11 @@ public class PlayerManager : MonoBehaviour
             if (gameObject == dialogueRobertoObject)
             {
                 dialogueRoberto = false;
+            }
+
+            if (gameObject == dialogueToasterObject)
+            {
+                dialogueToaster = false;
             }
 
             if (gameObject == dialogueVictorObject)

@@ -24,9 +24,9 @@ public class JobTests : GameTest
     {
         Do("wait 0.04");
         Assert.Equal("Animator Intro", State("Canvas"));
-        Do("wait 0.9");
+        Do("wait 1");
         Assert.Equal(1, Engine.activeScene);
-        Do("wait 0.1");
+        Do("wait 0.02");
         Assert.Equal(2, Engine.activeScene);
         Do("wait 0.02");
         Assert.Equal(new[] { "event:/Musica/menu_mud" }, RuntimeManager.Playing);
@@ -192,10 +192,12 @@ public class JobTests : GameTest
         Assert.False(player.PlayerCanMove);
         Do("move 1 0 0.5");
         Assert.Equal(new Vector3(2332.5f, 907.5f, 0), PlayerAt);
-        Do("press interact", "wait 1");
+        Do("press interact", "wait 1.02");
         Assert.False(Engine.Find("Player").activeSelf);
         Assert.Equal("Animator WakeUp", State("WakeUp"));
-        Do("wait 1.1");
+        Do("wait 0.1");
+        Assert.False(Engine.Find("Player").activeSelf);
+        Do("wait 1");
         Assert.True(player.PlayerCanMove);
         Assert.False(Engine.Find("WakeUp").activeSelf);
         Do("move 1 0 0.5");
@@ -206,7 +208,12 @@ public class JobTests : GameTest
     public void J14_DialogueTypesTagsChoosesAndHandsBackItsVariables()
     {
         ContinueIn(5);
-        Do("move 1 0 0.4", "press interact", "wait 1.2");
+        InputDevice.Set("<Gamepad>/leftStick", new Vector2(1, 0));
+        Do("wait 0.4", "press interact");
+        float x = PlayerAt.x;
+        Do("wait 1.2");
+        Assert.Equal(x, PlayerAt.x);
+        InputDevice.Set("<Gamepad>/leftStick", new Vector2());
         var message = Find<TMP_Text>("Message");
         Assert.InRange(message.maxVisibleCharacters, 1, 10);
         Do("press interact");

@@ -22,6 +22,7 @@ namespace UnityEngine
             this.y = y;
         }
 
+        public static Vector2 zero => new Vector2();
         public float sqrMagnitude => x * x + y * y;
         public Vector2 normalized
         {
@@ -143,11 +144,15 @@ namespace UnityEngine
         public static int vSyncCount { get; set; } = 1;
     }
 
-    /// <summary>The art is missing: every clip is a blank placeholder 1 s long.</summary>
+    /// <summary>
+    /// The art is missing: every clip is a blank placeholder 1 s long. A state played starts at the
+    /// animator's update, after the frame's coroutines, as in Unity; before its first state an
+    /// animator has no clip (0 s).
+    /// </summary>
     public class Animator : Component
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        string state = "";
+        string state = "", current = "";
 
         public void Play(string stateName) => state = stateName;
         public void SetFloat(string name, float value) => parameters[name] = value;
@@ -156,14 +161,18 @@ namespace UnityEngine
         /// <summary>A trigger fires the transition into the state of that name.</summary>
         public void SetTrigger(string name) => state = name;
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(current == "" ? 0 : 1);
+
+        internal void Update() => current = state;
 
         public override string State() => $"Animator {state}".TrimEnd() + string.Concat(parameters.Select(p => $" {p.Key}={p.Value}"));
     }
 
     public struct AnimatorStateInfo
     {
-        public float length => 1f;
+        internal AnimatorStateInfo(float length) => this.length = length;
+
+        public float length { get; }
     }
 
     public class Rigidbody2D : Component
