@@ -20,7 +20,7 @@ public class GameManager : MonoBehaviour
 {
     [SerializeField]
     GameData gameData = new GameData();
-    bool cabou;
+    bool demoEndStarted;
 
     [SerializeField]
     public static GameManager instance;
@@ -550,7 +550,7 @@ public class GameManager : MonoBehaviour
             {
                 if(state == PLAYBACK_STATE.STOPPED)
                 {
-                    if (!cabou)
+                    if (!demoEndStarted)
                     {
                         Debug.Log("Stage changed");
                         if (cutscenes.DemoEndCutscene)
@@ -558,7 +558,7 @@ public class GameManager : MonoBehaviour
                             cutscenes.Panel.Play("White");
                             StartCoroutine(CutsceneDemoEnd());                            
                             RuntimeManager.PlayOneShot("event:/Musica/Trem3");
-                            cabou = true;
+                            demoEndStarted = true;
                         }
                     }                   
                 }
