@@ -642,7 +642,6 @@ public class PlayerManager : MonoBehaviour
                     animator.SetBool("Interactable", true);
                 }
 
-                // 체크방 = toRoom = true
                 if (gameObject == gameManager.SceneSystem.ToRoomObject)
                 {
                     // Each check below is independent, so an object assigned to several fields
@@ -650,37 +649,31 @@ public class PlayerManager : MonoBehaviour
                     toRoom = true;
                 }
 
-                // 체크부엌 = toKitchen = true
                 if (gameObject == gameManager.SceneSystem.ToKitchenObject)
                 {
                     toKitchen = true;
                 }
 
-                // 체크복도 = toCorridor = true
                 if (gameObject == gameManager.SceneSystem.ToCorridorObject)
                 {
                     toCorridor = true;
                 }
 
-                // 체크엘리베이터 = toElevator = true
                 if (gameObject == gameManager.SceneSystem.ToElevatorObject)
                 {
                     toElevator = true;
                 }
 
-                // 체크길거리 = toStreet = true
                 if (gameObject == gameManager.SceneSystem.ToStreetObject)
                 {
                     toStreet = true;
                 }
 
-                // 체크거리역 = toStation = true
                 if (gameObject == gameManager.SceneSystem.ToStationObject)
                 {
                     toStation = true;
                 }
 
-                // 체크무궁화열차 = toTrain = true
                 if (gameObject == gameManager.SceneSystem.ToTrainObject)
                 {
                     toTrain = true;
@@ -697,13 +690,11 @@ public class PlayerManager : MonoBehaviour
                     dialogueAny = true;
                 }
 
-                // 체크다이얼로그욕실 = dialogueBathroom = true
                 if (gameObject == dialogueBathroomObject)
                 {
                     dialogueBathroom = true;
                 }
 
-                // 체크다이얼로그클라리스 = dialogueClarisse = true
                 if (gameObject == dialogueClarisseObject)
                 {
                     dialogueClarisse = true;
@@ -756,43 +747,36 @@ public class PlayerManager : MonoBehaviour
                 animator.SetBool("Interactable", false);
             }
 
-            // 체크방 = toRoom = false
             if (gameObject == gameManager.SceneSystem.ToRoomObject)
             {
                 toRoom = false;
             }
 
-            // 체크부엌 = toKitchen = false
             if (gameObject == gameManager.SceneSystem.ToKitchenObject)
             {
                 toKitchen = false;
             }
 
-            // 체크복도 = toCorridor = false
             if (gameObject == gameManager.SceneSystem.ToCorridorObject)
             {
                 toCorridor = false;
             }
 
-            // 체크엘리베이터 = toElevator = false
             if (gameObject == gameManager.SceneSystem.ToElevatorObject)
             {
                 toElevator = false;
             }
 
-            // 체크길거리 = toStreet = false
             if (gameObject == gameManager.SceneSystem.ToStreetObject)
             {
                 toStreet = false;
             }
 
-            // 체크거리역 = toStation = false
             if (gameObject == gameManager.SceneSystem.ToStationObject)
             {
                 toStation = false;
             }
 
-            // 체크무궁화열차 = toTrain = false
             if (gameObject == gameManager.SceneSystem.ToTrainObject)
             {
                 toTrain = false;
@@ -803,7 +787,6 @@ public class PlayerManager : MonoBehaviour
                 demoEnd = false;
             }
 
-            // 체크다이얼로그욕실 = dialogueBathroom = false
             if (gameObject == dialogueBathroomObject)
             {
                 dialogueBathroom = false;
@@ -814,7 +797,6 @@ public class PlayerManager : MonoBehaviour
                 dialogueAny = false;
             }
 
-            // 체크다이얼로그클라리스 = dialogueClarisse = false
             if (gameObject == dialogueClarisseObject)
             {
                 dialogueClarisse = false;
