@@ -408,8 +408,7 @@ public class GameManager : MonoBehaviour
     /// <param name="scene"></param>
     private void LoadScene(int scene)
     {
-        Scene currentScene = SceneManager.GetActiveScene();
-        gameData.FromScene = currentScene.buildIndex;
+        gameData.FromScene = SceneManager.GetActiveScene().buildIndex;
         SceneManager.LoadScene(scene);
         Debug.Log($"from scene: {gameData.FromScene}, actual scene: {scene}");        
         gameData.Scene = scene;
@@ -606,7 +605,7 @@ public class GameManager : MonoBehaviour
         cutscenes.WakeUp.SetActive(true);
         playerSystem.Player.SetActive(false);
         yield return null;
-        yield return new WaitForSeconds(cutscenes.Panel.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
+        yield return new WaitForSeconds(cutscenes.Panel.GetCurrentAnimatorStateInfo(0).length);
         cutscenes.WakeUp.GetComponent<Animator>().Play("WakeUp");
         yield return null;
         yield return new WaitForSeconds(cutscenes.WakeUp.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
@@ -1169,14 +1168,14 @@ public class GameManager : MonoBehaviour
             {
                 break;
             }
-            dialogueSystem.Choices[index].gameObject.SetActive(true);
+            dialogueSystem.Choices[index].SetActive(true);
             dialogueSystem.ChoicesText[index].text = choice.text;
             index++;
         }
 
         for (int i = index; i < dialogueSystem.Choices.Length; i++)
         {
-            dialogueSystem.Choices[i].gameObject.SetActive(false);
+            dialogueSystem.Choices[i].SetActive(false);
         }
 
         StartCoroutine(SelectFirstChoice());

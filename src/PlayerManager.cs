@@ -600,7 +600,6 @@ public class PlayerManager : MonoBehaviour
     /// <param name="other">Collider.</param>
     private void OnColliderEnter2D(Collider2D other)
     {
-        GameObject gameObject = other.gameObject;
     }
 
     /// <summary>
@@ -611,7 +610,6 @@ public class PlayerManager : MonoBehaviour
     /// <param name="other">Collider.</param>
     private void OnTriggerEnter2D(Collider2D other)
     {
-        GameObject gameObject = other.gameObject;
     }
 
     /// <summary>
