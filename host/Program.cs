@@ -110,10 +110,12 @@ public static class Host
         {
             var position = o.transform.position;
             string where = position.x != 0 || position.y != 0 ? " " + position : "";
-            var states = o.GetComponents<Component>().Select(c => c.State()).Where(s => s != "");
-            Console.WriteLine($"  {o.name}{where} {string.Join(", ", states)}".TrimEnd());
+            Console.WriteLine($"  {o.name}{where} {State(o)}".TrimEnd());
         }
         Console.WriteLine($"Screen {Screen.width} x {Screen.height}, fullscreen {Screen.fullScreen}, vSync {QualitySettings.vSyncCount}");
         Console.WriteLine("Music: " + string.Join(", ", RuntimeManager.Playing));
     }
+
+    /// <summary>What the screen shows of an object's components, as look prints it.</summary>
+    public static string State(GameObject o) => string.Join(", ", o.GetComponents<Component>().Select(c => c.State()).Where(s => s != ""));
 }

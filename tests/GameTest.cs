@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -45,7 +44,7 @@ public abstract class GameTest : IDisposable
 
     protected static T Find<T>(string name) where T : Component => Engine.Find(name).GetComponent<T>();
 
-    protected static string State(string name) => string.Join(", ", Engine.Find(name).GetComponents<Component>().Select(c => c.State()).Where(s => s != ""));
+    protected static string State(string name) => Host.State(Engine.Find(name));
 
     protected static Vector3 PlayerAt => Engine.Find("Player").transform.position;
 

@@ -188,7 +188,7 @@ public class JobTests : GameTest
         Do("wait 1.1", "click StartGame", "wait 3.1");
         Assert.Contains("FMOD: event:/Musica/despertador_mud started", Output);
         Assert.Equal("Animator WakeUp", State("FadePanel"));
-        var player = Engine.Find("Player").GetComponent<PlayerManager>();
+        var player = Find<PlayerManager>("Player");
         Assert.False(player.PlayerCanMove);
         Do("move 1 0 0.5");
         Assert.Equal(new Vector3(2332.5f, 907.5f, 0), PlayerAt);

@@ -9,7 +9,7 @@ public class RuleTests : GameTest
     public void TriggerLatchesWhileInsideAndClearsOnExit()
     {
         ContinueIn(5);
-        var player = Engine.Find("Player").GetComponent<PlayerManager>();
+        var player = Find<PlayerManager>("Player");
         Do("move -1 0 0.5");
         Assert.True(player.ToKitchen);
         Assert.Contains("Interactable=True", State("ToKitchenDoor"));
